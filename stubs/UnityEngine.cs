@@ -84,8 +84,7 @@ public class GameObject : Object
     {
         foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
         {
-            MethodInfo method = behaviour.GetType().GetMethod(methodName, Engine.members);
-            method?.Invoke(behaviour, method.GetParameters().Length == 0 ? null : new[] { value });
+            Engine.Call(behaviour, methodName, value);
         }
     }
 }
@@ -225,7 +224,7 @@ public static class Engine
         foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started))
         {
             behaviour.started = true;
-            behaviour.GetType().GetMethod("Start", Engine.members)?.Invoke(behaviour, null);
+            Call(behaviour, "Start");
         }
         Send("FixedUpdate");
         GameObject[] bodies = objects.Where(g => g.activeSelf && g.GetComponent<Collider2D>() != null).ToArray();
@@ -235,13 +234,16 @@ public static class Engine
             for (int j = i + 1; j < bodies.Length; j++)
             {
                 Transform a = bodies[i].transform, b = bodies[j].transform;
-                if (Math.Abs(a.position.x - b.position.x) < (a.localScale.x + b.localScale.x) / 2 && Math.Abs(a.position.y - b.position.y) < (a.localScale.y + b.localScale.y) / 2
-                    && now.Add((bodies[i], bodies[j])) && !touching.Contains((bodies[i], bodies[j])))
+                if (Math.Abs(a.position.x - b.position.x) < (a.localScale.x + b.localScale.x) / 2 && Math.Abs(a.position.y - b.position.y) < (a.localScale.y + b.localScale.y) / 2)
                 {
-                    bodies[i].SendMessage("OnTriggerEnter2D", bodies[j].GetComponent<Collider2D>());
-                    bodies[j].SendMessage("OnTriggerEnter2D", bodies[i].GetComponent<Collider2D>());
+                    now.Add((bodies[i], bodies[j]));
                 }
             }
+        }
+        foreach ((GameObject a, GameObject b) in now.Except(touching))
+        {
+            a.SendMessage("OnTriggerEnter2D", b.GetComponent<Collider2D>());
+            b.SendMessage("OnTriggerEnter2D", a.GetComponent<Collider2D>());
         }
         touching = now;
         Send("Update");
@@ -250,6 +252,12 @@ public static class Engine
             delayed.Remove(due);
             objects.Remove(due.Item1);
         }
+    }
+
+    internal static void Call(MonoBehaviour behaviour, string methodName, object value = null)
+    {
+        MethodInfo method = behaviour.GetType().GetMethod(methodName, members);
+        method?.Invoke(behaviour, method.GetParameters().Length == 0 ? null : new[] { value });
     }
 
     static void Send(string methodName)
