@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Runs the rewarded ad that lets a player continue, and the occasional ad at game start.

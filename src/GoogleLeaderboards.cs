@@ -1,13 +1,9 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 
 public class GoogleLeaderboards : MonoBehaviour
 {
-    private static System.Action<bool> my;
-
     public static void UpdateLeaderboards(long newScore)
     {
 

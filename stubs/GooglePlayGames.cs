@@ -36,9 +36,3 @@ namespace GooglePlayGames
         }
     }
 }
-
-namespace GooglePlayGames.BasicApi
-{
-    // Only so that the scripts' using line finds the namespace.
-    internal static class Namespace { }
-}
