@@ -58,12 +58,12 @@ public class AdvertisementManager : MonoBehaviour
         // When the ad is not ready, nothing is shown and nothing is logged.
         if (Advertisement.IsReady("video")){
 
-            var options = new ShowOptions { resultCallback = HandleShowResult2 };
+            var options = new ShowOptions { resultCallback = HandleShowAdResult };
             Advertisement.Show("video", options);
         }
     }
 
-    void HandleShowResult2(ShowResult result)
+    void HandleShowAdResult(ShowResult result)
     {
         switch (result)
         {

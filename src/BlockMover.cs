@@ -5,7 +5,7 @@ public class BlockMover : MonoBehaviour
 
     public float speed;
 
-    GameObject playerHealth;
+    GameObject healthManager;
 
     // Start is called before the first frame update
     void Start()
@@ -13,7 +13,7 @@ public class BlockMover : MonoBehaviour
         // The block removes itself after 3 seconds, wherever it is.
         Destroy(gameObject, 3);
 
-        playerHealth = GameObject.Find("HealthManager");
+        healthManager = GameObject.Find("HealthManager");
     }
 
     void FixedUpdate()
@@ -28,7 +28,7 @@ public class BlockMover : MonoBehaviour
         // Only objects tagged "Block" cost a life when they reach the DeathRay.
         if (other.tag == "DeathRay" && this.gameObject.tag == "Block")
         {
-            playerHealth.GetComponent<PlayerHealth>().DecreaseHealth();
+            healthManager.GetComponent<PlayerHealth>().DecreaseHealth();
         }
     }
 
