@@ -105,9 +105,9 @@ public class BlockSpawner : MonoBehaviour
     {
         float rot = Random.Range(minMaxRotation.x, minMaxRotation.y);
 
-        GameObject block1 = Instantiate(block, new Vector3(GetSpawnX(-spawnX, spawnX), spawnY, transform.position.z), Quaternion.Euler(0, 0, rot));
+        GameObject newBlock = Instantiate(block, new Vector3(GetSpawnX(-spawnX, spawnX), spawnY, transform.position.z), Quaternion.Euler(0, 0, rot));
 
-        block1.GetComponent<BlockMover>().speed = Random.Range(minMaxSpeed.x, minMaxSpeed.y);
+        newBlock.GetComponent<BlockMover>().speed = Random.Range(minMaxSpeed.x, minMaxSpeed.y);
 
         // Each normal block raises the speed range until its top reaches maxSpeed. It may pass
         // maxSpeed by one increment.
@@ -119,7 +119,7 @@ public class BlockSpawner : MonoBehaviour
 
         float scale = Random.Range(minMaxSize.x, minMaxSize.y);
 
-        block1.transform.localScale = new Vector3(scale, scale, 1);
+        newBlock.transform.localScale = new Vector3(scale, scale, 1);
     }
 
     public void SpawnHealthBlock()
@@ -127,25 +127,21 @@ public class BlockSpawner : MonoBehaviour
 
         float rot = Random.Range(minMaxRotation.x, minMaxRotation.y);
 
-        GameObject block1 = Instantiate(healthBlock, new Vector3(GetSpawnX(-spawnX, spawnX), spawnY, transform.position.z), Quaternion.Euler(0, 0, rot));
+        GameObject newBlock = Instantiate(healthBlock, new Vector3(GetSpawnX(-spawnX, spawnX), spawnY, transform.position.z), Quaternion.Euler(0, 0, rot));
 
         // Health blocks are 1.25 times faster and 1.3 times smaller than normal blocks.
-        block1.GetComponent<BlockMover>().speed = Random.Range(minMaxSpeed.x * 1.25f, minMaxSpeed.y * 1.25f);
+        newBlock.GetComponent<BlockMover>().speed = Random.Range(minMaxSpeed.x * 1.25f, minMaxSpeed.y * 1.25f);
 
         float scale = Random.Range(minMaxSize.x / 1.3f, minMaxSize.y / 1.3f);
 
-        block1.transform.localScale = new Vector3(scale, scale, 1);
+        newBlock.transform.localScale = new Vector3(scale, scale, 1);
 
     }
 
 
     public float GetSpawnX(float minX, float maxX)
     {
-        float number;
-
         // Keeps a 0.5 unit margin from each horizontal edge of the view.
-        number = Random.Range(minX + 0.5f, maxX - 0.5f);
-
-        return number;
+        return Random.Range(minX + 0.5f, maxX - 0.5f);
     }
 }
